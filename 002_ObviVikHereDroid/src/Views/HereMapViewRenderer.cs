@@ -1,0 +1,15 @@
+using Android.Content;
+using ObviVik.Here.Views;
+
+namespace ObviVik.Here.Droid.Views
+{
+	/// <summary>
+	/// Plain map renderer with no navigation behaviour of its own.
+	/// </summary>
+	public class HereMapViewRenderer : BaseHereMapViewRenderer<HereMapView>
+	{
+		public HereMapViewRenderer(Context context) : base(context)
+		{
+		}
+	}
+}
