@@ -36,7 +36,7 @@ namespace ObviVik.Here.Rest
         /// A non-success status adds nothing, so the list can be shorter than options or empty.
         /// Exceptions are not caught here.
         /// </summary>
-        protected override async Task<List<(HereRoutingError HereRoutingError, HereRoute Route)>> InternalCalculateRoutes(HerePosition source, HerePosition destination, List<HereRouteOptions> options)
+        protected override async Task<List<(HereRoutingError routingError, HereRoute route)>> InternalCalculateRoutes(HerePosition source, HerePosition destination, List<HereRouteOptions> options)
         {
             var routes = new List<(HereRoutingError HereRoutingError, HereRoute Route)>();
 
@@ -66,15 +66,29 @@ namespace ObviVik.Here.Rest
             return routes;
         }
 
+        protected override Task<(HereRoutingError routingError, HereRoute route)> InternalCalculateRoute(HerePosition source, HerePosition destination, HereRouteOptions options)
+        {
+            return InternalCalculateRoute(source, destination, null, options);
+        }
+
         /// <summary>
-        /// Any exception ends as GeneralError with a null route. This includes a network failure
+        /// The first and last points are origin and destination; the ones between go as via points
+        /// of the same request.
+        /// </summary>
+        protected override Task<(HereRoutingError routingError, HereRoute route)> InternalCalculateRoute(List<HerePosition> wayPoints, HereRouteOptions options)
+        {
+            return InternalCalculateRoute(wayPoints[0], wayPoints[wayPoints.Count - 1], wayPoints.GetRange(1, wayPoints.Count - 2), options);
+        }
+
+        /// <summary>
+        /// Any exception ends as Unknown with a null route. This includes a network failure
         /// and an empty routes array, where Routes[0] throws.
         /// </summary>
-        protected override async Task<(HereRoutingError HereRoutingError, HereRoute Route)> InternalCalculateRoute(HerePosition source, HerePosition destination, HereRouteOptions options)
+        private async Task<(HereRoutingError routingError, HereRoute route)> InternalCalculateRoute(HerePosition source, HerePosition destination, List<HerePosition> via, HereRouteOptions options)
         {
             try
             {
-                string uri = _configuration.CalculateRouteUrl + "&" + (BuildUri(source, destination, options));
+                string uri = _configuration.CalculateRouteUrl + "&" + (BuildUri(source, destination, options, via));
                 using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, uri))
                 using (HttpResponseMessage response = await _client.SendAsync(request))
                 {
@@ -92,7 +106,7 @@ namespace ObviVik.Here.Rest
             }
             catch (Exception e)
             {
-                return (HereRoutingError.GeneralError, null);
+                return (HereRoutingError.Unknown, null);
             }
         }
 
@@ -139,12 +153,10 @@ namespace ObviVik.Here.Rest
             }
 
             // NumberOfAlternatives is always 0 on routes built here.
-            HereRoute route = new HereRoute(duration)
+            HereRoute route = new HereRoute(ConvertToListOfHerePosition(travelledPosition), duration, options.RouteType, options.TransportMode)
             {
-                Points = ConvertToListOfHerePosition(travelledPosition),
                 NumberOfAlternatives = 0,
-                RouteFeature = options.RouteFeature,
-                TransportMode = options.TransportMode
+                RouteFeature = options.RouteFeature
             };
 
             return route;
@@ -155,11 +167,13 @@ namespace ObviVik.Here.Rest
         /// transportMode=m&amp;origin=52.5,13.4&amp;destination=48.1,11.6&amp;routingMode=r&amp;alternatives=2&amp;return=summary,polyline.
         /// Mode and routing names are the enum names, lowercased.
         /// </summary>
-        private string BuildUri(HerePosition source, HerePosition destination, HereRouteOptions options)
+        private string BuildUri(HerePosition source, HerePosition destination, HereRouteOptions options, List<HerePosition> via = null)
         {
             // InvariantCulture keeps "." as the decimal mark. A culture using "," would turn 52.5
             // into "52,5", which collides with the comma between latitude and longitude.
             string origin = "&origin=" + source.Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + source.Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            // Each via point is its own "&via=lat,lon", between origin and destination in route order.
+            string viaPoints = string.Concat((via ?? new List<HerePosition>()).Select(x => "&via=" + x.Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + x.Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             string dest = "&destination=" + destination.Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + destination.Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
             string transportMode = "transportMode=" + options.TransportMode.ToString().ToLower();
             string routeType = "&routingMode=" + options.RouteType.ToString().ToLower();
@@ -175,20 +189,20 @@ namespace ObviVik.Here.Rest
                 {
                     if (i == (count - 1))
                     {
-                        routeFeature = routeFeature + (ConvertFeatureTypeToString(options.RouteFeature[i]));
+                        routeFeature = routeFeature + (ConvertFeatureTypeToString(options.RouteFeature[i].routeFeatureType));
                     }
                     else
                     {
-                        routeFeature = routeFeature + ConvertFeatureTypeToString(options.RouteFeature[i]) + ",";
+                        routeFeature = routeFeature + ConvertFeatureTypeToString(options.RouteFeature[i].routeFeatureType) + ",";
                     }
                 }
 
                 // Both returns differ only in the avoid part, so any change to the shared tail
                 // must be made in both.
-                return transportMode + origin + dest + routeFeature + routeType + $"&alternatives={options.NumberOfAlternatives}&return=summary,polyline";
+                return transportMode + origin + viaPoints + dest + routeFeature + routeType + $"&alternatives={options.NumberOfAlternatives}&return=summary,polyline";
             }
 
-            return transportMode + origin + dest + routeType + $"&alternatives={options.NumberOfAlternatives}&return=summary,polyline";
+            return transportMode + origin + viaPoints + dest + routeType + $"&alternatives={options.NumberOfAlternatives}&return=summary,polyline";
         }
 
         /// <summary>
@@ -199,16 +213,16 @@ namespace ObviVik.Here.Rest
             string res;
             switch (value)
             {
-                case HereRouteFeatureType.TollRoad:
+                case HereRouteFeatureType.tollroad:
                     res = "tollRoad";
                     break;
-                case HereRouteFeatureType.Motorway:
+                case HereRouteFeatureType.motorway:
                     res = "controlledAccessHighway";
                     break;
-                case HereRouteFeatureType.Tunnel:
+                case HereRouteFeatureType.tunnel:
                     res = "tunnel";
                     break;
-                case HereRouteFeatureType.DirtRoad:
+                case HereRouteFeatureType.dirtRoad:
                     res = "dirtRoad";
                     break;
                 // An unmapped value gives an empty string, which still takes a slot in the comma
@@ -223,7 +237,7 @@ namespace ObviVik.Here.Rest
         /// <summary>
         /// Posts the trace as JSON and flattens all matched points into one route with duration 0.
         /// </summary>
-        protected override async Task<(HereRoutingError HereRoutingError, HereRoute Route)> InternalMatchRoute(List<(HerePosition Position, DateTime Time)> wayPoints, HereRouteOptions options)
+        protected override async Task<(HereRoutingError routingError, HereRoute route)> InternalMatchRoute(List<(HerePosition position, DateTime timestamp)> wayPoints, HereRouteOptions options)
         {
             try
             {
@@ -286,12 +300,9 @@ namespace ObviVik.Here.Rest
 
                         // Duration is always 0 here, and the requested options are copied onto the
                         // route.
-                        var route = new HereRoute(0)
+                        var route = new HereRoute(herePositions, 0, options.RouteType, options.TransportMode)
                         {
-                            Points = herePositions,
-                            TransportMode = options.TransportMode,
                             NumberOfAlternatives = options.NumberOfAlternatives,
-                            RouteType = options.RouteType,
                             RouteFeature = options.RouteFeature
                         };
 
@@ -305,13 +316,13 @@ namespace ObviVik.Here.Rest
             catch (Exception e)
             {
                 // Any exception, including an unreadable error body in GetError, becomes
-                // GeneralError with a null route.
-                return (HereRoutingError.GeneralError, null);
+                // Unknown with a null route.
+                return (HereRoutingError.Unknown, null);
             }
         }
 
         /// <summary>
-        /// An empty body deserializes to null and gives GeneralError, as does any unknown subtype.
+        /// An empty body deserializes to null and gives Unknown, as does any unknown subtype.
         /// A body that is not JSON throws to the caller.
         /// </summary>
         private async Task<HereRoutingError> GetError(HttpResponseMessage response)
@@ -324,13 +335,13 @@ namespace ObviVik.Here.Rest
             switch (content?.Subtype)
             {
                 case "InvalidCredentials":
-                    error = HereRoutingError.Unauthorized;
+                    error = HereRoutingError.InvalidCredentials;
                     break;
                 case "InvalidInputData":
-                    error = HereRoutingError.InvalidRequest;
+                    error = HereRoutingError.InvalidParameters;
                     break;
                 default:
-                    error = HereRoutingError.GeneralError;
+                    error = HereRoutingError.Unknown;
                     break;
             }
 

@@ -43,6 +43,11 @@ namespace ObviVik.Here.Models
         public HereTrafficModeType TrafficModeType { get; set; }
 
         /// <summary>
+        /// Number of alternative routes asked for with this route.
+        /// </summary>
+        public int NumberOfAlternatives { get; set; }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="HereRoute"/> class.
         /// </summary>
         public HereRoute(List<HerePosition> points, int travelTime)

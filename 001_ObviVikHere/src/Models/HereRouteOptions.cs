@@ -41,6 +41,11 @@ namespace ObviVik.Here.Models
         public HereTrafficModeType TrafficModeType { get; set; }
 
         /// <summary>
+        /// Gets or sets how many alternative routes to ask for beside the main one.
+        /// </summary>
+        public int NumberOfAlternatives { get; set; }
+
+        /// <summary>
         /// Only RouteFeature gets a value, through its initializer. TrafficModeType stays Enabled,
         /// the first enum member, not Default, and Positions stays null.
         /// </summary>

@@ -9,6 +9,6 @@ namespace ObviVik.Here.Rest.Internals
     internal class CalculateRouteRestResult
     {
         [JsonProperty("routes")]
-        public Route[] Routes { get; set; }
+        public HereRoutingObject.Route[] Routes { get; set; }
     }
 }
