@@ -1,9 +1,9 @@
-// Stand-in for the routing and route matching web service, which can't be reached from here.
+// Stand-in for the routing, route matching and search web service, which can't be reached from here.
 // Handed to the HttpClient that HereRestRouteService takes, it answers the URLs that
 // HereRestApiConfiguration builds, in the shapes that the service code reads. Every answer is
 // computed from the request: routes are straight legs between the given points, timed at a speed
 // per transport mode, and their geometry is written in the flexible polyline format by the
-// encoder below.
+// encoder below; searches read the stand-in's own table of places (Places.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -55,6 +55,13 @@ namespace HereWebService
                         return Routes(query);
                     case "/v8/matchroute":
                         return MatchRoute(query, JObject.Parse(await request.Content.ReadAsStringAsync()));
+                    case "/v1/autosuggest":
+                        return Items(Matches(query));
+                    case "/v1/geocode":
+                        // The best match: the one whose address is the query, else the shortest address.
+                        return Items(Matches(query).OrderBy(x => string.Equals(x.Label, query["q"].First(), StringComparison.OrdinalIgnoreCase) ? 0 : x.Label.Length).Take(1));
+                    case "/v1/browse":
+                        return Browse(query);
                     default:
                         return Error(HttpStatusCode.NotFound, "NotFound", request.RequestUri.AbsolutePath);
                 }
@@ -123,6 +130,48 @@ namespace HereWebService
             {
                 ["matchedSubPaths"] = new JArray(new JObject { ["subPaths"] = new JArray(new JObject { ["points"] = points }) })
             });
+        }
+
+        /// <summary>
+        /// The places whose title or address holds the query, whatever the case.
+        /// </summary>
+        private static IEnumerable<Place> Matches(ILookup<string, string> query)
+        {
+            string text = query["q"].FirstOrDefault();
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                throw new FormatException("q is missing");
+            }
+
+            return Place.All.Where(x => x.Title.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0 || x.Label.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+
+        /// <summary>
+        /// The places of the asked categories nearest to "at", nearest first, at most "limit".
+        /// </summary>
+        private static HttpResponseMessage Browse(ILookup<string, string> query)
+        {
+            var at = ParsePosition(query["at"].FirstOrDefault() ?? "");
+            string[] categories = (query["categories"].FirstOrDefault() ?? "").Split(',');
+            int limit = int.Parse(query["limit"].FirstOrDefault() ?? "20", CultureInfo.InvariantCulture);
+
+            return Json(new JObject
+            {
+                ["items"] = new JArray(Place.All.Where(x => categories.Contains(x.Category))
+                    .OrderBy(x => Distance(at, x.Position))
+                    .Take(limit)
+                    .Select(x =>
+                    {
+                        JObject item = x.ToItem();
+                        item["distance"] = (int)Math.Round(Distance(at, x.Position));
+                        return item;
+                    }))
+            });
+        }
+
+        private static HttpResponseMessage Items(IEnumerable<Place> places)
+        {
+            return Json(new JObject { ["items"] = new JArray(places.Select(x => x.ToItem())) });
         }
 
         private static double Speed(string transportMode)

@@ -1,3 +1,4 @@
+using ObviVik.Here.Rest.Internals.HereRoutingObject;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -28,5 +29,15 @@ namespace ObviVik.Here.Rest.Internals.HereSuggestionObject
         /// </summary>
         [JsonProperty("distance")]
         public Int32 Distance { get; set; }
+        /// <summary>
+        /// Where the item stands; geocode and browse answers carry it.
+        /// </summary>
+        [JsonProperty("position")]
+        public HereLocation Position { get; set; }
+        /// <summary>
+        /// Entry points for driving or walking to a browsed place.
+        /// </summary>
+        [JsonProperty("access")]
+        public List<HereLocation> Access { get; set; }
     }
 }
