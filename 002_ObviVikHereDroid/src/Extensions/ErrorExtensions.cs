@@ -17,7 +17,7 @@ namespace ObviVik.Here.Droid.Extensions
                 return HereError.None;
             }
 
-            return HereError.Error;
+            return HereError.Unknown;
         }
     }
 }

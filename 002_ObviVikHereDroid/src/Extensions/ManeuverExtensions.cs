@@ -167,10 +167,10 @@ namespace ObviVik.Here.Droid.Extensions
                 return HereManeuverIcon.Undefined;
 
             if (maneuverIcon == Maneuver.Icon.UturnLeft)
-                return HereManeuverIcon.UturnLeft;
+                return HereManeuverIcon.UTurnLeft;
 
             if (maneuverIcon == Maneuver.Icon.UturnRight)
-                return HereManeuverIcon.UturnRight;
+                return HereManeuverIcon.UTurnRight;
 
             // Any icon not listed above, such as one added by a later SDK, becomes Undefined
             // rather than an error.

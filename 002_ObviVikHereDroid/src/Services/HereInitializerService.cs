@@ -4,15 +4,10 @@ using Android.Content;
 using Com.Here.Android.Mpa.Common;
 using ObviVik.Here.Services;
 using Environment = System.Environment;
-using Org.Json;
 using Java.IO;
 
 namespace ObviVik.Here.Droid.Services
 {
-	public interface IHereDroidInitializerService : IHereInitializerService
-    {
-	}
-
     public class HereInitializerService : Java.Lang.Object, IOnEngineInitListener, IHereDroidInitializerService
     {
         private readonly IHereConfiguration _configuration;

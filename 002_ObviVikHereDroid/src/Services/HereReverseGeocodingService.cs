@@ -24,7 +24,7 @@ namespace ObviVik.Here.Droid.Services
 
             /// <summary>
             /// Success maps to the first Location's address; a missing location or address yields
-            /// NoResult with a null address.
+            /// NotFound with a null address.
             /// </summary>
             public void OnCompleted(Object data, ErrorCode error)
             {
@@ -35,7 +35,7 @@ namespace ObviVik.Here.Droid.Services
                     Location location = data.JavaCast<Location>();
                     if (location?.Address == null)
                     {
-                        _tcs.TrySetResult((HereError.NoResult, null));
+                        _tcs.TrySetResult((HereError.NotFound, null));
                         return;
                     }
                     HereAddress address = location.Address.ToAddress();

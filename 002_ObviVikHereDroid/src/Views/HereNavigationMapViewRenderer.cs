@@ -88,7 +88,7 @@ namespace ObviVik.Here.Droid.Views
 			_navigationManager.Value.RemovePositionListener(_positionListener.Value);
 		}
 
-		private void StartRouting(HereRouteOptions route)
+		private void StartRouting(HereRoute route)
 		{
 			VoiceSkinsHelper.DownloadIfNeededAndSetVoiceSkin();
 
@@ -115,28 +115,28 @@ namespace ObviVik.Here.Droid.Views
 			{
 				switch (type)
 				{
-					case HereRouteFeatureType.DirtRoads:
+					case HereRouteFeatureType.dirtRoad:
 						if (weight == HereRouteFeatureWeightType.Avoid)
 						{
 							routeOptions.SetDirtRoadsAllowed(false);
 						}
 
 						break;
-					case HereRouteFeatureType.TollRoads:
+					case HereRouteFeatureType.tollroad:
 						if (weight == HereRouteFeatureWeightType.Avoid)
 						{
 							routeOptions.SetTollRoadsAllowed(false);
 						}
 
 						break;
-					case HereRouteFeatureType.Highways:
+					case HereRouteFeatureType.motorway:
 						if (weight == HereRouteFeatureWeightType.Avoid)
 						{
 							routeOptions.SetHighwaysAllowed(false);
 						}
 
 						break;
-					case HereRouteFeatureType.Tunnels:
+					case HereRouteFeatureType.tunnel:
 						if (weight == HereRouteFeatureWeightType.Avoid)
 						{
 							routeOptions.SetTunnelsAllowed(false);
@@ -155,20 +155,17 @@ namespace ObviVik.Here.Droid.Views
 		{
 			switch (hereTransportMode)
 			{
-				case HereTransportMode.Undefined:
+				case HereTransportMode.None:
 					return RouteOptions.TransportMode.Undefined;
 				case HereTransportMode.Car:
 					return RouteOptions.TransportMode.Car;
 				case HereTransportMode.Pedestrian:
 					return RouteOptions.TransportMode.Pedestrian;
-				case HereTransportMode.Taxi:
-					// Taxi and Bus both map to public transport.
+				case HereTransportMode.PublicTransport:
 					return RouteOptions.TransportMode.PublicTransport;
 				case HereTransportMode.Truck:
 					return RouteOptions.TransportMode.Truck;
-				case HereTransportMode.Bus:
-					return RouteOptions.TransportMode.PublicTransport;
-				case HereTransportMode.Bicycle:
+				case HereTransportMode.Bike:
 					return RouteOptions.TransportMode.Bicycle;
 				case HereTransportMode.Scooter:
 					return RouteOptions.TransportMode.Scooter;
@@ -181,11 +178,11 @@ namespace ObviVik.Here.Droid.Views
 		{
 			switch (hereRouteType)
 			{
-				case HereRouteType.ShortestRoute:
+				case HereRouteType.Shortest:
 					return RouteOptions.Type.Shortest;
-				case HereRouteType.FastestRoute:
+				case HereRouteType.Fastest:
 					return RouteOptions.Type.Fastest;
-				case HereRouteType.BalancedRoute:
+				case HereRouteType.Balanced:
 					return RouteOptions.Type.Balanced;
 				default:
 					return RouteOptions.Type.Balanced;

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.Content;
+using Com.Here.Android.Mpa.Common;
+using ObviVik.Here.Converters;
+using ObviVik.Here.Droid;
+using ObviVik.Here.Droid.Services;
+using ObviVik.Here.Models;
+using ObviVik.Here.Services;
+
+namespace DroidExample
+{
+    /// <summary>
+    /// Plays the app's part for the Android part, against the Android stand-ins:
+    /// dotnet run --project examples/DroidExample -- 45.7578,4.8320 45.7600,4.8400 45.7670,4.8360
+    /// </summary>
+    public static class Program
+    {
+        public static async Task<int> Main(string[] args)
+        {
+            List<HerePosition> positions = args.Select(x => (HerePosition)new PositionTypeConverter().ConvertFromInvariantString(x)).ToList();
+            if (positions.Count < 2)
+            {
+                Console.WriteLine("usage: DroidExample lat,lon lat,lon [lat,lon ...]");
+                return 1;
+            }
+
+            var context = new Context();
+            var initializer = new HereInitializerService(new HereConfiguration("example-app-id", "example-app-code", "example-licence-key", positions[0]));
+            bool initialized = await initializer.Initialize(context);
+            Console.WriteLine($"Initialize: {initialized}, Error {initializer.Error}");
+
+            IHereLocationService location = new HereLocationService(initializer);
+            Console.WriteLine($"Location service: WaitForInitialization {await location.WaitForInitialization()}, Start {await location.Start()}");
+
+            var reverseGeocoding = new HereReverseGeocodingService();
+            foreach (HerePosition position in positions)
+            {
+                var (error, address) = await reverseGeocoding.ReverseGeocode(new HereGeoCoordinate(position.Latitude, position.Longitude, 0));
+                Console.WriteLine($"Reverse geocode {Text(position)}: {(error == HereError.None ? address.Text : $"error {error}")}");
+            }
+
+            // The engine refused the licence above, so what follows begins behind the licence
+            // check, as the tests do: the location service is handed an engine that has started.
+            IHereLocationService trackedLocation = new HereLocationService(new EngineBehindLicenceCheck());
+            Console.WriteLine($"Behind the licence check: WaitForInitialization {await trackedLocation.WaitForInitialization()}, Start {await trackedLocation.Start()}");
+            var navigation = new HereNavigationService(trackedLocation);
+            navigation.StartTracking();
+            DeliverFixes(positions);
+            Print(navigation);
+            navigation.Stop();
+            return 0;
+        }
+
+        /// <summary>
+        /// The device's part: one map-matched fix at each position, at 10 m/s.
+        /// </summary>
+        private static void DeliverFixes(List<HerePosition> positions)
+        {
+            for (int i = 0; i < positions.Count; i++)
+            {
+                var coordinate = new GeoCoordinate(positions[i].Latitude, positions[i].Longitude);
+                PositioningManager.Instance.DeliverPosition(new MatchedGeoPosition(coordinate, new GeoPosition(coordinate) { Speed = 10 }, new RoadElement($"road {i + 1}", 13.9f, $"road-{i + 1}"))
+                {
+                    Speed = 10
+                });
+            }
+        }
+
+        private static void Print(IHereNavigationService navigation)
+        {
+            Console.WriteLine($"Navigation: started {navigation.IsStarted}, location {(navigation.Location == null ? "none" : Text(navigation.Location.Coordinates))}, " +
+                $"distance to destination {navigation.DistanceToDestination} m, time to arrival {navigation.TimeToArrival} s, " +
+                $"speed {navigation.CurrentSpeed} m/s, speed limit {navigation.SpeedLimit} m/s, " +
+                $"current maneuver {Text(navigation.CurrentManeuver)}, next maneuver {Text(navigation.NextManeuver)}");
+        }
+
+        private static string Text(HerePosition position) => $"{position.Latitude},{position.Longitude}";
+
+        private static string Text(HereManeuver maneuver) => maneuver == null ? "none" : $"{maneuver.ManeuverIcon} in {maneuver.Distance} m";
+
+        /// <summary>
+        /// An initializer whose engine has started, as the tests hand in.
+        /// </summary>
+        private class EngineBehindLicenceCheck : IHereDroidInitializerService
+        {
+            public bool IsInitialized => true;
+            public bool HasError => false;
+            public OnEngineInitListenerError Error => OnEngineInitListenerError.None;
+            public Task<bool> Initialize(Context context) => Task.FromResult(true);
+            public Task<bool> WaitInitialize() => Task.FromResult(true);
+        }
+    }
+}
