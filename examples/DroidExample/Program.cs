@@ -2,13 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Android.App;
 using Android.Content;
 using Com.Here.Android.Mpa.Common;
+using Com.Here.Android.Mpa.Mapping;
 using ObviVik.Here.Converters;
 using ObviVik.Here.Droid;
 using ObviVik.Here.Droid.Services;
+using ObviVik.Here.Droid.Views;
 using ObviVik.Here.Models;
 using ObviVik.Here.Services;
+using ObviVik.Here.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 
 namespace DroidExample
 {
@@ -18,6 +24,11 @@ namespace DroidExample
     /// </summary>
     public static class Program
     {
+        /// <summary>
+        /// A 24 by 32 PNG, the marker's icon.
+        /// </summary>
+        private const string MarkerPng = "iVBORw0KGgoAAAANSUhEUgAAABgAAAAgCAYAAAAIXrg4AAAALElEQVR42mN4ZqPxn5aYYdSCUQtGLRi1YNSCUQtGLRi1YNSCUQtGLRgqFgAA2R/bW/NPQjAAAAAASUVORK5CYII=";
+
         public static async Task<int> Main(string[] args)
         {
             List<HerePosition> positions = args.Select(x => (HerePosition)new PositionTypeConverter().ConvertFromInvariantString(x)).ToList();
@@ -27,9 +38,9 @@ namespace DroidExample
                 return 1;
             }
 
-            var context = new Context();
+            var activity = new Activity(new Android.App.Application());
             var initializer = new HereInitializerService(new HereConfiguration("example-app-id", "example-app-code", "example-licence-key", positions[0]));
-            bool initialized = await initializer.Initialize(context);
+            bool initialized = await initializer.Initialize(activity);
             Console.WriteLine($"Initialize: {initialized}, Error {initializer.Error}");
 
             IHereLocationService location = new HereLocationService(initializer);
@@ -49,6 +60,44 @@ namespace DroidExample
             var navigation = new HereNavigationService(trackedLocation);
             navigation.StartTracking();
             DeliverFixes(positions);
+            Print(navigation);
+
+            // The map view, through the renderer that Xamarin.Forms finds for it.
+            var mapView = new HereMapView
+            {
+                Center = positions[0],
+                ZoomLevel = 15,
+                Markers = new List<HereMarker> { new HereMarker(new HereImage("marker.png", Convert.FromBase64String(MarkerPng)), new HereGeoCoordinate(positions[0].Latitude, positions[0].Longitude, 0), 1) },
+                Lines = new List<HerePolyline> { new HerePolyline(positions.Select(x => new HereGeoCoordinate(x.Latitude, x.Longitude, 0)).ToList(), Color.OrangeRed, 6) }
+            };
+            MapView native = ((HereMapViewRenderer)Platform.CreateRendererWithContext(mapView, activity)).Control;
+            while (!native.Map.MapObjects.OfType<MapMarker>().Any())
+            {
+                // Markers are built in the background.
+                await Task.Delay(10);
+            }
+
+            Map map = native.Map;
+            MapMarker marker = map.MapObjects.OfType<MapMarker>().Single();
+            Console.WriteLine($"Native map: center {Text(map.Center)}, zoom {map.ZoomLevel}, tilt {map.Tilt}, landmarks {map.LandmarksVisible}, " +
+                $"marker at {Text(marker.Coordinate)} with a {marker.Icon.Width}x{marker.Icon.Height} icon anchored at {marker.AnchorPoint.X},{marker.AnchorPoint.Y}, " +
+                $"line through {map.MapObjects.OfType<MapPolyline>().Single().Polyline.AllPoints.Count} points, position indicator {native.PositionIndicator.IsVisible}");
+            activity.PerformPause();
+            Console.WriteLine($"Activity paused: map view resumed {native.IsResumed}");
+            activity.PerformResume();
+            Console.WriteLine($"Activity resumed: map view resumed {native.IsResumed}");
+
+            var navigationView = new HereNavigationMapView
+            {
+                IsNavigationEnabled = true,
+                NextManeuverCommand = new Command<HereManeuver>(x => Console.WriteLine($"  Next maneuver: {Text(x)}")),
+                ArrivalInformationCommand = new Command<HereArrivalInformation>(x => Console.WriteLine($"  Arrival: {x.ArrivalDate:u}, {x.DistanceToArrival} m to go"))
+            };
+            Platform.CreateRendererWithContext(navigationView, activity);
+            navigationView.Route = new HereRoute(positions, 0, HereRouteType.Fastest, HereTransportMode.Car);
+            Console.WriteLine($"RouteDetails: {string.Join(" ", navigationView.RouteDetails.Select(Text))}");
+            DeliverFixes(positions.Skip(1).Select((x, i) => new HerePosition((x.Latitude + positions[i].Latitude) / 2, (x.Longitude + positions[i].Longitude) / 2)).ToList());
+            DeliverFixes(positions.Skip(positions.Count - 1).ToList());
             Print(navigation);
             navigation.Stop();
             return 0;
@@ -78,6 +127,8 @@ namespace DroidExample
         }
 
         private static string Text(HerePosition position) => $"{position.Latitude},{position.Longitude}";
+
+        private static string Text(GeoCoordinate coordinate) => $"{coordinate.Latitude},{coordinate.Longitude}";
 
         private static string Text(HereManeuver maneuver) => maneuver == null ? "none" : $"{maneuver.ManeuverIcon} in {maneuver.Distance} m";
 

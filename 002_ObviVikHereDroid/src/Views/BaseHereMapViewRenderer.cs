@@ -49,6 +49,8 @@ namespace ObviVik.Here.Droid.Views
 					};
 
 					SetNativeControl(hereMapView);
+					// Pause and resume reach the native view through the activity lifecycle callbacks.
+					(Context as Activity)?.Application.RegisterActivityLifecycleCallbacks(this);
 					// The map view is resumed right after creation because resume normally comes
 					// from the activity callbacks, and a view created mid-activity would miss that
 					// resume.

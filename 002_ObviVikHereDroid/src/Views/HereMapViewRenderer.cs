@@ -1,5 +1,9 @@
 using Android.Content;
+using ObviVik.Here.Droid.Views;
 using ObviVik.Here.Views;
+using Xamarin.Forms;
+
+[assembly: ExportRenderer(typeof(HereMapView), typeof(HereMapViewRenderer))]
 
 namespace ObviVik.Here.Droid.Views
 {

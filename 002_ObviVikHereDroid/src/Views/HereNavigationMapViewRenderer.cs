@@ -16,6 +16,9 @@ using System.Linq;
 using ObviVik.Here.Models;
 using ObviVik.Here.Droid.Helpers;
 using WeakReference = Java.Lang.Ref.WeakReference;
+using ExportRendererAttribute = Xamarin.Forms.ExportRendererAttribute;
+
+[assembly: ExportRenderer(typeof(HereNavigationMapView), typeof(ObviVik.Here.Droid.Views.HereNavigationMapViewRenderer))]
 
 namespace ObviVik.Here.Droid.Views
 {
