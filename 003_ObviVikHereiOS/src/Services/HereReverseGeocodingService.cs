@@ -12,7 +12,7 @@ namespace ObviVik.Here.iOS.Services {
 	/// </summary>
 	public class HereReverseGeocodingService : IHereReverseGeocodingService
 	{
-		public Task <(HereError error, HereAddress data)> ReverseGeocode(HereGeoCoordinate coordinates)
+		public Task <(HereError error, HereAddress address)> ReverseGeocode(HereGeoCoordinate coordinates)
 		{
 			var request = NMAGeocoder.SharedGeocoder.CreateReverseGeocodeRequestWithGeoCoordinates(coordinates.ToGeoCoordinates());
 			var tcs = new TaskCompletionSource<(HereError error, HereAddress data)>();
@@ -31,13 +31,13 @@ namespace ObviVik.Here.iOS.Services {
 					}
 				
 					// Only the first result is used; an empty or non-array response is reported as
-					// NoDataAvailable rather than success with null.
+					// NotFound rather than success with null.
 					if(data is NSMutableArray resultsArr && resultsArr.Count > 0)
 					{
 						var result = resultsArr.GetItem<NMAReverseGeocodeResult>(0);
 						if (result?.Location?.Address is null)
 						{
-							tcs.TrySetResult((HereError.NoDataAvailable, null));
+							tcs.TrySetResult((HereError.NotFound, null));
 							return;
 						}
 
@@ -46,14 +46,14 @@ namespace ObviVik.Here.iOS.Services {
 					}
 					else
 					{
-						tcs.TrySetResult((HereError.NoDataAvailable, null));
+						tcs.TrySetResult((HereError.NotFound, null));
 					}
 				}
 				catch
 				{
 					// TrySetResult is used throughout so that an exception thrown after a result
 					// was already set cannot fault or double-complete the task.
-					tcs.TrySetResult((HereError.InternalError, null));
+					tcs.TrySetResult((HereError.Unknown, null));
 				}
 			});
 			

@@ -77,7 +77,7 @@ namespace ObviVik.Here.iOS.Views
             _observerDisposable?.Dispose();
         }
 
-        private void StartRouting(HereRouteOptions route)
+        private void StartRouting(HereRoute route)
         {
             VoiceSkinsHelper.DownloadIfNeededAndSetVoiceSkin();
 
@@ -110,24 +110,19 @@ namespace ObviVik.Here.iOS.Views
                     var (routeFeatureType, routeFeatureWeightType) = feature;
                     switch (routeFeatureType)
                     {
-                        case HereRouteFeatureType.TollRoad:
+                        case HereRouteFeatureType.tollroad:
                             if (routeFeatureWeightType == HereRouteFeatureWeightType.Avoid)
                                 options |= NMARoutingOption.NMARoutingOptionAvoidTollRoad;
 
                             break;
-                        case HereRouteFeatureType.Highway:
+                        case HereRouteFeatureType.motorway:
                             if (routeFeatureWeightType == HereRouteFeatureWeightType.Avoid)
                                 options |= NMARoutingOption.NMARoutingOptionAvoidHighway;
 
                             break;
-                        case HereRouteFeatureType.Tunnel:
+                        case HereRouteFeatureType.tunnel:
                             if (routeFeatureWeightType == HereRouteFeatureWeightType.Avoid)
                                 options |= NMARoutingOption.NMARoutingOptionAvoidTunnel;
-
-                            break;
-                        case HereRouteFeatureType.Ferry:
-                            if (routeFeatureWeightType == HereRouteFeatureWeightType.Avoid)
-                                options |= NMARoutingOption.NMARoutingOptionAvoidTrain;
 
                             break;
                     }
@@ -147,14 +142,11 @@ namespace ObviVik.Here.iOS.Views
         {
             switch (hereTransportMode)
             {
-                case HereTransportMode.Blank: return NMATransportMode.Car;
+                case HereTransportMode.None: return NMATransportMode.Car;
                 case HereTransportMode.Car: return NMATransportMode.Car;
                 case HereTransportMode.Pedestrian: return NMATransportMode.Pedestrian;
-                case HereTransportMode.Publc: return NMATransportMode.Publc;
-                case HereTransportMode.HighwayTruck: return NMATransportMode.HighwayTruck;
-                case HereTransportMode.TruckTrailer: return NMATransportMode.RuralTruck;
-                case HereTransportMode.Delivery: return NMATransportMode.Delivery;
-                case HereTransportMode.ThreeWheeler: return NMATransportMode.ThreeWheeler;
+                case HereTransportMode.PublicTransport: return NMATransportMode.Publc;
+                case HereTransportMode.Truck: return NMATransportMode.HighwayTruck;
                 default: return NMATransportMode.Car;
             }
         }

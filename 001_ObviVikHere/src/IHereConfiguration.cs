@@ -1,6 +1,6 @@
 using ObviVik.Here.Models;
 
-namespace ObviVik.Here.Droid
+namespace ObviVik.Here
 {
     /// <summary>
     /// Credentials and the start-up map centre that the platform layer needs before the map engine
