@@ -6,8 +6,12 @@ using NMAKit;
 using ObviVik.Here.Converters;
 using ObviVik.Here.iOS;
 using ObviVik.Here.iOS.Services;
+using ObviVik.Here.iOS.Views;
 using ObviVik.Here.Models;
 using ObviVik.Here.Services;
+using ObviVik.Here.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.iOS;
 
 namespace iOSExample
 {
@@ -17,6 +21,11 @@ namespace iOSExample
     /// </summary>
     public static class Program
     {
+        /// <summary>
+        /// A 24 by 32 PNG, the marker's icon.
+        /// </summary>
+        private const string MarkerPng = "iVBORw0KGgoAAAANSUhEUgAAABgAAAAgCAYAAAAIXrg4AAAALElEQVR42mN4ZqPxn5aYYdSCUQtGLRi1YNSCUQtGLRi1YNSCUQtGLRgqFgAA2R/bW/NPQjAAAAAASUVORK5CYII=";
+
         public static async Task<int> Main(string[] args)
         {
             List<HerePosition> positions = args.Select(x => (HerePosition)new PositionTypeConverter().ConvertFromInvariantString(x)).ToList();
@@ -45,6 +54,34 @@ namespace iOSExample
             navigation.StartTracking();
             DeliverFixes(positions);
             Print(navigation);
+
+            // The map view, through the renderer that Xamarin.Forms finds for it.
+            var mapView = new HereMapView
+            {
+                Center = positions[0],
+                ZoomLevel = 15,
+                Tilt = 30,
+                Markers = new List<HereMarker> { new HereMarker(new HereImage("marker.png", Convert.FromBase64String(MarkerPng)), new HereGeoCoordinate(positions[0].Latitude, positions[0].Longitude, 0), 1) },
+                Lines = new List<HerePolyline> { new HerePolyline(positions.Select(x => new HereGeoCoordinate(x.Latitude, x.Longitude, 0)).ToList(), Color.OrangeRed, 6) }
+            };
+            NMAMapView map = ((HereMapViewRenderer)Platform.CreateRenderer(mapView)).Control;
+            NMAMapMarker marker = map.MapObjects.OfType<NMAMapMarker>().Single();
+            Console.WriteLine($"Native map: center {Text(map.GeoCenter)}, zoom {map.ZoomLevel}, tilt {map.Tilt} ({map.Animation}), landmarks {map.LandmarksVisible}, " +
+                $"marker at {Text(marker.Coordinates)} with a {marker.Icon.Width}x{marker.Icon.Height} icon anchored at {marker.AnchorPosition}, " +
+                $"line through {map.MapObjects.OfType<NMAMapPolyline>().Single().Vertices.Length} points, position indicator {map.PositionIndicator.Visible}");
+
+            var navigationView = new HereNavigationMapView
+            {
+                IsNavigationEnabled = true,
+                NextManeuverCommand = new Command<HereManeuver>(x => Console.WriteLine($"  Next maneuver: {Text(x)}")),
+                ArrivalInformationCommand = new Command<HereArrivalInformation>(x => Console.WriteLine($"  Arrival: {x.ArrivalDate:u}, {x.DistanceToArrival} m to go"))
+            };
+            Platform.CreateRenderer(navigationView);
+            navigationView.Route = new HereRoute(positions, 0, HereRouteType.Fastest, HereTransportMode.Car);
+            Console.WriteLine($"RouteDetails: {string.Join(" ", navigationView.RouteDetails.Select(Text))}");
+            DeliverFixes(positions.Skip(1).Select((x, i) => new HerePosition((x.Latitude + positions[i].Latitude) / 2, (x.Longitude + positions[i].Longitude) / 2)).ToList());
+            DeliverFixes(positions.Skip(positions.Count - 1).ToList());
+            Print(navigation);
             navigation.Stop();
             return 0;
         }
@@ -70,6 +107,8 @@ namespace iOSExample
         }
 
         private static string Text(HerePosition position) => $"{position.Latitude},{position.Longitude}";
+
+        private static string Text(NMAGeoCoordinates coordinates) => $"{coordinates.Latitude},{coordinates.Longitude}";
 
         private static string Text(HereManeuver maneuver) => maneuver == null ? "none" : $"{maneuver.ManeuverIcon} in {maneuver.Distance} m";
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Foundation;
 using NMAKit;
 using Xunit;
@@ -25,6 +26,13 @@ namespace ObviVikHereiOS.Tests
             NMAPositioningManager.SharedPositioningManager.StopPositioning();
             NMAPositioningManager.SharedPositioningManager.MapMatchingEnabled = false;
         }
+
+        /// <summary>
+        /// The start of a PNG: its signature and the IHDR chunk with the width and height.
+        /// </summary>
+        protected static byte[] Png(int width, int height) =>
+            new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52 }
+                .Concat(BitConverter.GetBytes(width).Reverse()).Concat(BitConverter.GetBytes(height).Reverse()).ToArray();
 
         protected static NMAGeoPosition Fix(double latitude, double longitude, double speed = 10) =>
             new NMAGeoPosition(NMAGeoCoordinates.GeoCoordinatesWithLatitudeLongitude(latitude, longitude)) { Speed = speed, Timestamp = FixTime };

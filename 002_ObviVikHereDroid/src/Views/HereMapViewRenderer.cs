@@ -1,9 +1,8 @@
 using Android.Content;
-using ObviVik.Here.Droid.Views;
 using ObviVik.Here.Views;
-using Xamarin.Forms;
+using ExportRendererAttribute = Xamarin.Forms.ExportRendererAttribute;
 
-[assembly: ExportRenderer(typeof(HereMapView), typeof(HereMapViewRenderer))]
+[assembly: ExportRenderer(typeof(HereMapView), typeof(ObviVik.Here.Droid.Views.HereMapViewRenderer))]
 
 namespace ObviVik.Here.Droid.Views
 {

@@ -3,6 +3,9 @@ using ObviVik.Here.Models;
 using ObviVik.Here.Views;
 using NMAKit;
 using Xamarin.Forms.Platform.iOS;
+using ExportRendererAttribute = Xamarin.Forms.ExportRendererAttribute;
+
+[assembly: ExportRenderer(typeof(HereMapView), typeof(ObviVik.Here.iOS.Views.HereMapViewRenderer))]
 
 namespace ObviVik.Here.iOS.Views
 {

@@ -8,6 +8,9 @@ using ObviVik.Here.Views;
 using Foundation;
 using NMAKit;
 using Xamarin.Forms.Platform.iOS;
+using ExportRendererAttribute = Xamarin.Forms.ExportRendererAttribute;
+
+[assembly: ExportRenderer(typeof(HereNavigationMapView), typeof(ObviVik.Here.iOS.Views.HereNavigationMapViewRenderer))]
 
 namespace ObviVik.Here.iOS.Views
 {
