@@ -184,7 +184,7 @@ namespace HereWebService
             return speed;
         }
 
-        internal static (double lat, double lng) ParsePosition(string text)
+        private static (double lat, double lng) ParsePosition(string text)
         {
             double[] values = text.Split(',').Select(x => double.Parse(x, CultureInfo.InvariantCulture)).ToArray();
             if (values.Length != 2)
@@ -198,7 +198,7 @@ namespace HereWebService
         /// <summary>
         /// Great-circle distance in metres.
         /// </summary>
-        internal static double Distance((double lat, double lng) from, (double lat, double lng) to)
+        private static double Distance((double lat, double lng) from, (double lat, double lng) to)
         {
             double Radians(double degrees) => degrees * Math.PI / 180;
             double a = Math.Pow(Math.Sin(Radians(to.lat - from.lat) / 2), 2) +

@@ -58,6 +58,11 @@ namespace ObviVikHereDroid.Tests
             Assert.Contains(nameof(service.NextManeuver), changed);
             Assert.Same(location.Location, service.Location);
 
+            service.UseVocalNavigation(false);
+            Assert.True(NavigationManager.Instance.GetAudioPlayer().Stopped);
+            service.UseVocalNavigation(true);
+            Assert.Equal(1, NavigationManager.Instance.GetAudioPlayer().Volume);
+
             service.Stop();
             PositioningManager.Instance.DeliverPosition(MatchedFix(45.7650, 4.8400));
 

@@ -46,6 +46,9 @@ namespace ObviVikHereiOS.Tests
             Assert.InRange(service.NextManeuver.Distance, service.DistanceToDestination - 1, service.DistanceToDestination + 1);
             Assert.Same(location.Location, service.Location);
 
+            service.UseVocalNavigation(true);
+            Assert.True(NMANavigationManager.SharedNavigationManager.VoiceEnabled);
+
             service.Stop();
             NMAPositioningManager.SharedPositioningManager.MapMatchingEnabled = true;
             NMANavigationManager.SharedNavigationManager.StartTurnByTurnNavigationWithRoute(RouteThroughStops());
