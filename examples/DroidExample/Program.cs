@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
-using Android.Content;
 using Com.Here.Android.Mpa.Common;
 using Com.Here.Android.Mpa.Mapping;
 using ObviVik.Here.Converters;
@@ -31,7 +30,17 @@ namespace DroidExample
 
         public static async Task<int> Main(string[] args)
         {
-            List<HerePosition> positions = args.Select(x => (HerePosition)new PositionTypeConverter().ConvertFromInvariantString(x)).ToList();
+            List<HerePosition> positions;
+            try
+            {
+                positions = args.Select(x => (HerePosition)new PositionTypeConverter().ConvertFromInvariantString(x)).ToList();
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException)
+            {
+                // An argument that is not "lat,lon": the usage line below.
+                positions = new List<HerePosition>();
+            }
+
             if (positions.Count < 2)
             {
                 Console.WriteLine("usage: DroidExample lat,lon lat,lon [lat,lon ...]");
@@ -53,11 +62,8 @@ namespace DroidExample
                 Console.WriteLine($"Reverse geocode {Text(position)}: {(error == HereError.None ? address.Text : $"error {error}")}");
             }
 
-            // The engine refused the licence above, so what follows begins behind the licence
-            // check, as the tests do: the location service is handed an engine that has started.
-            IHereLocationService trackedLocation = new HereLocationService(new EngineBehindLicenceCheck());
-            Console.WriteLine($"Behind the licence check: WaitForInitialization {await trackedLocation.WaitForInitialization()}, Start {await trackedLocation.Start()}");
-            var navigation = new HereNavigationService(trackedLocation);
+            // The engine refused the licence, so positioning did not start: the fixes reach no listener.
+            var navigation = new HereNavigationService(location);
             navigation.StartTracking();
             DeliverFixes(positions);
             Print(navigation);
@@ -131,17 +137,5 @@ namespace DroidExample
         private static string Text(GeoCoordinate coordinate) => $"{coordinate.Latitude},{coordinate.Longitude}";
 
         private static string Text(HereManeuver maneuver) => maneuver == null ? "none" : $"{maneuver.ManeuverIcon} in {maneuver.Distance} m";
-
-        /// <summary>
-        /// An initializer whose engine has started, as the tests hand in.
-        /// </summary>
-        private class EngineBehindLicenceCheck : IHereDroidInitializerService
-        {
-            public bool IsInitialized => true;
-            public bool HasError => false;
-            public OnEngineInitListenerError Error => OnEngineInitListenerError.None;
-            public Task<bool> Initialize(Context context) => Task.FromResult(true);
-            public Task<bool> WaitInitialize() => Task.FromResult(true);
-        }
     }
 }

@@ -28,7 +28,17 @@ namespace iOSExample
 
         public static async Task<int> Main(string[] args)
         {
-            List<HerePosition> positions = args.Select(x => (HerePosition)new PositionTypeConverter().ConvertFromInvariantString(x)).ToList();
+            List<HerePosition> positions;
+            try
+            {
+                positions = args.Select(x => (HerePosition)new PositionTypeConverter().ConvertFromInvariantString(x)).ToList();
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException)
+            {
+                // An argument that is not "lat,lon": the usage line below.
+                positions = new List<HerePosition>();
+            }
+
             if (positions.Count < 2)
             {
                 Console.WriteLine("usage: iOSExample lat,lon lat,lon [lat,lon ...]");

@@ -30,8 +30,6 @@ namespace Android.App
 
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => _callbacks.Add(callback);
 
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => _callbacks.Remove(callback);
-
         internal IEnumerable<IActivityLifecycleCallbacks> Callbacks => _callbacks.ToArray();
 
         public interface IActivityLifecycleCallbacks
