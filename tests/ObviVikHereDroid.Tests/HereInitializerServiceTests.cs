@@ -38,6 +38,19 @@ namespace ObviVikHereDroid.Tests
         }
 
         [Fact]
+        public async Task Initialize_WithARejectedCachePath_CompletesWithFalse()
+        {
+            string notADirectory = Path.GetTempFileName();
+            var service = new HereInitializerService(new HereConfiguration("app-id", "app-code", "licence-key", Paris));
+
+            Task<bool> initialize = service.Initialize(new Android.Content.Context(notADirectory));
+
+            Assert.Same(initialize, await Task.WhenAny(initialize, Task.Delay(5000)));
+            Assert.False(await initialize);
+            Assert.False(service.IsInitialized);
+        }
+
+        [Fact]
         public async Task WaitInitialize_BeforeInitialize_Throws()
         {
             var initializer = new HereInitializerService(new HereConfiguration("app-id", "app-code", "licence-key", Paris));

@@ -81,6 +81,20 @@ namespace ObviVikHereDroid.Tests
         }
 
         [Fact]
+        public async Task QuickMarkerChanges_LeaveOnlyTheLastSet()
+        {
+            var view = new HereMapView();
+            Map map = Render(view).Control.Map;
+
+            view.Markers = new List<HereMarker> { Marker("pin-a", 10, 10, 45.76, 4.83) };
+            view.Markers = new List<HereMarker> { Marker("pin-b", 10, 10, 45.70, 4.80), Marker("pin-c", 10, 10, 45.71, 4.81) };
+            await WaitUntil(() => map.MapObjects.OfType<MapMarker>().Count() >= 2);
+            await Task.Delay(200);
+
+            Assert.Equal(new[] { 45.70, 45.71 }, map.MapObjects.OfType<MapMarker>().Select(x => x.Coordinate.Latitude));
+        }
+
+        [Fact]
         public void ElementSwap_ReplaysEveryProperty()
         {
             var first = new HereMapView { ZoomLevel = 10, Center = new HerePosition(45.76, 4.83) };

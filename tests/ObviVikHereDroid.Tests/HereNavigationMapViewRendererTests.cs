@@ -27,6 +27,7 @@ namespace ObviVikHereDroid.Tests
         private readonly List<HereManeuver> _maneuvers = new List<HereManeuver>();
         private readonly List<HereArrivalInformation> _arrivals = new List<HereArrivalInformation>();
         private HereNavigationMapView _view;
+        private HereNavigationMapViewRenderer _renderer;
         private Map _map;
 
         public async Task InitializeAsync()
@@ -39,8 +40,8 @@ namespace ObviVikHereDroid.Tests
                 NextManeuverCommand = new Command<HereManeuver>(_maneuvers.Add),
                 ArrivalInformationCommand = new Command<HereArrivalInformation>(_arrivals.Add)
             };
-            var renderer = Assert.IsType<HereNavigationMapViewRenderer>(Platform.CreateRendererWithContext(_view, NewActivity()));
-            _map = renderer.Control.Map;
+            _renderer = Assert.IsType<HereNavigationMapViewRenderer>(Platform.CreateRendererWithContext(_view, NewActivity()));
+            _map = _renderer.Control.Map;
         }
 
         public Task DisposeAsync()
@@ -74,7 +75,7 @@ namespace ObviVikHereDroid.Tests
         }
 
         [Fact]
-        public void Route_IsIgnoredWhileNavigationIsDisabled_AndNullStopsRouting()
+        public void Route_IsIgnoredWhileNavigationIsDisabled_AndNullOrRemovalStopsRouting()
         {
             _view.IsNavigationEnabled = false;
             _view.Route = new HereRoute(Stops, 0, HereRouteType.Fastest, HereTransportMode.Car);
@@ -88,9 +89,16 @@ namespace ObviVikHereDroid.Tests
             _view.Route = null;
             PositioningManager.Instance.DeliverPosition(Fix(45.7600, 4.8350));
 
-            Assert.NotNull(NavigationManager.Instance.Route);
+            Assert.Null(NavigationManager.Instance.Route);
+            Assert.Empty(_map.MapObjects);
             Assert.Empty(_maneuvers);
             Assert.Empty(_arrivals);
+
+            _view.Route = new HereRoute(Stops, 0, HereRouteType.Fastest, HereTransportMode.Car);
+            _renderer.SetElement(null);
+
+            Assert.Null(NavigationManager.Instance.Route);
+            Assert.Empty(_map.MapObjects);
         }
 
         [Fact]

@@ -38,10 +38,14 @@ namespace ObviVik.Here.Droid.Services
                  .SetDiskCacheSize(1024)
                  .SetMapCenter(_configuration.DefaultMapCenter.Latitude, _configuration.DefaultMapCenter.Longitude);
             // The engine is only started when the isolated cache path is accepted; if it is
-            // rejected the returned task never completes.
+            // rejected the returned task completes with false.
             if (MapSettings.SetIsolatedDiskCacheRootPath($"{context.GetExternalFilesDir(null)}{File.Separator}.here-maps"))
             {
                 MapEngine.Instance.Init(appContext, this);
+            }
+            else
+            {
+                _initWait.TrySetResult(false);
             }
             
             return _initWait.Task;

@@ -24,6 +24,7 @@ namespace ObviVik.Here.Droid.Views
 	{
 		private MapObject[] _markersOnMap;
 		private MapObject[] _linesOnMap;
+		private int _markersChange;
 
 		public BaseHereMapViewRenderer(Context context) : base(context)
 		{
@@ -135,7 +136,7 @@ namespace ObviVik.Here.Droid.Views
 						break;
 					case nameof(Element.Markers):
 						// Marker conversion is asynchronous and not awaited. Two quick changes can
-						// overlap, and the one that finishes last decides what stays on the map.
+						// overlap, and the one made last decides what stays on the map.
 						OnMarkersChanged(Element.Markers).FireAndForget();
 						break;
 					case nameof(Element.Lines):
@@ -242,10 +243,11 @@ namespace ObviVik.Here.Droid.Views
 
 		/// <summary>
 		/// The field is cleared before the await. A change that runs while this one waits therefore
-		/// will not remove markers that are already gone.
+		/// will not remove markers that are already gone, and this one then adds nothing.
 		/// </summary>
 		private async Task OnMarkersChanged(List<HereMarker> markers)
 		{
+			int change = ++_markersChange;
 			if (_markersOnMap != null)
 			{
 				Control.Map.RemoveMapObjects(_markersOnMap);
@@ -254,7 +256,13 @@ namespace ObviVik.Here.Droid.Views
 
 			if (markers != null)
 			{
-				_markersOnMap = await markers.ToMapMarkerArrayAsync();
+				MapObject[] markersOnMap = await markers.ToMapMarkerArrayAsync();
+				if (change != _markersChange)
+				{
+					return;
+				}
+
+				_markersOnMap = markersOnMap;
 				Control.Map.AddMapObjects(_markersOnMap);
 			}
 		}

@@ -89,6 +89,12 @@ namespace ObviVik.Here.Droid.Views
 			_navigationManager.Value.RemoveRerouteListener(_routeListener.Value);
 			_navigationManager.Value.RemoveNewInstructionEventListener(_newInstructionEventListener.Value);
 			_navigationManager.Value.RemovePositionListener(_positionListener.Value);
+			// Only navigation that this renderer started, shown by its route line, is stopped.
+			if (_routeOnMap != null)
+			{
+				_navigationManager.Value.Stop();
+				ShowRoutePolylines(null);
+			}
 		}
 
 		private void StartRouting(HereRoute route)
@@ -193,8 +199,8 @@ namespace ObviVik.Here.Droid.Views
 		}
 
 		/// <summary>
-		/// Replaces the drawn route. An empty or null geometry only removes the old line, and
-		/// RouteDetails keeps its previous value.
+		/// Replaces the drawn route. An empty or null geometry, or a removed element, only removes
+		/// the old line, and RouteDetails keeps its previous value.
 		/// </summary>
 		private void ShowRoutePolylines(IList<GeoCoordinate> routePoints)
 		{
@@ -204,13 +210,9 @@ namespace ObviVik.Here.Droid.Views
 				_routeOnMap = null;
 			}
 
-			if (routePoints != null && routePoints.Count > 0)
+			if (routePoints != null && routePoints.Count > 0 && Element != null)
 			{
-				if (Element != null)
-				{
-					// Element is checked here but not on the line that sets the color below.
-					Element.RouteDetails = routePoints.Select(x => x.ToHereGeoCoordinate()).ToList();
-				}
+				Element.RouteDetails = routePoints.Select(x => x.ToHereGeoCoordinate()).ToList();
 
 				_routeOnMap = new MapPolyline(new GeoPolyline(routePoints.ToArray()));
 				_routeOnMap.SetLineColor(Element.RouteColor.ToAndroid().ToArgb());
