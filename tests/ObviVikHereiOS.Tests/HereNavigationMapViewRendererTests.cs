@@ -22,6 +22,7 @@ namespace ObviVikHereiOS.Tests
         private readonly List<HereManeuver> _maneuvers = new List<HereManeuver>();
         private readonly List<HereArrivalInformation> _arrivals = new List<HereArrivalInformation>();
         private readonly HereNavigationMapView _view;
+        private readonly HereNavigationMapViewRenderer _renderer;
         private readonly NMAMapView _map;
 
         public HereNavigationMapViewRendererTests()
@@ -33,7 +34,8 @@ namespace ObviVikHereiOS.Tests
                 NextManeuverCommand = new Command<HereManeuver>(_maneuvers.Add),
                 ArrivalInformationCommand = new Command<HereArrivalInformation>(_arrivals.Add)
             };
-            _map = Assert.IsType<HereNavigationMapViewRenderer>(Platform.CreateRenderer(_view)).Control;
+            _renderer = Assert.IsType<HereNavigationMapViewRenderer>(Platform.CreateRenderer(_view));
+            _map = _renderer.Control;
         }
 
         [Fact]
@@ -60,7 +62,7 @@ namespace ObviVikHereiOS.Tests
         }
 
         [Fact]
-        public void Route_IsIgnoredWhileNavigationIsDisabled()
+        public void Route_IsIgnoredWhileNavigationIsDisabled_AndNullOrRemovalStopsRouting()
         {
             _view.IsNavigationEnabled = false;
             _view.Route = new HereRoute(Stops, 0, HereRouteType.Fastest, HereTransportMode.Car);
@@ -70,6 +72,19 @@ namespace ObviVikHereiOS.Tests
             Assert.Equal(NMANavigationMode.None, NMANavigationManager.SharedNavigationManager.NavigationMode);
             Assert.Null(NMANavigationManager.SharedNavigationManager.Map);
             Assert.Empty(_maneuvers);
+
+            _view.IsNavigationEnabled = true;
+            _view.Route = new HereRoute(Stops, 0, HereRouteType.Fastest, HereTransportMode.Car);
+            _view.Route = null;
+
+            Assert.Empty(_map.MapObjects);
+            Assert.Equal(NMANavigationMode.None, NMANavigationManager.SharedNavigationManager.NavigationMode);
+
+            _view.Route = new HereRoute(Stops, 0, HereRouteType.Fastest, HereTransportMode.Car);
+            _renderer.SetElement(null);
+
+            Assert.Empty(_map.MapObjects);
+            Assert.Equal(NMANavigationMode.None, NMANavigationManager.SharedNavigationManager.NavigationMode);
         }
 
         [Fact]

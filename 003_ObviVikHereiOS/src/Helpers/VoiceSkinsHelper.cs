@@ -177,6 +177,8 @@ namespace ObviVik.Here.iOS.Helpers
 				// callback finds it; a repeated id replaces the earlier waiter, which then never
 				// completes.
 				_downloadDelegate.Value.AddVoiceSkinDownload(voiceSkinId, tcs);
+				// A package already in the local catalog skipped the refresh that attaches the delegate.
+				_voiceCatalog.Value.Delegate = _downloadDelegate.Value;
 				_voiceCatalog.Value.InstallVoicePackage(voicePackage);
 
 				return await tcs.Task;

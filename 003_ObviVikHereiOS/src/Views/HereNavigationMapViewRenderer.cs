@@ -78,6 +78,12 @@ namespace ObviVik.Here.iOS.Views
         {
             _navigationManager.Value.Delegate = null;
             _observerDisposable?.Dispose();
+            // Only navigation that this renderer started, shown by its route line, is stopped.
+            if (_routeOnMap != null)
+            {
+                _navigationManager.Value.Stop();
+                ShowRoutePolylines(null);
+            }
         }
 
         private void StartRouting(HereRoute route)
@@ -199,13 +205,13 @@ namespace ObviVik.Here.iOS.Views
                 _routeOnMap = null;
             }
 
-            if (routePoints != null)
+            // A detached element gets no new line.
+            if (routePoints != null && Element != null)
             {
                 // The geometry is also sent back to the element as RouteDetails so shared code can
                 // use the route points.
-                if (Element != null)
-                    Element.RouteDetails =
-                        routePoints.Select(x => x.ToGeoCoordinates()).ToList();
+                Element.RouteDetails =
+                    routePoints.Select(x => x.ToGeoCoordinates()).ToList();
 
                 _routeOnMap = NMAMapPolyline.MapPolylineWithVertices(routePoints);
                 _routeOnMap.LineColor = Element.RouteColor.ToUIColor();
