@@ -59,20 +59,20 @@ namespace ObviVik.Here.Services
             protected set => SetProperty(ref _speedLimit, value);
         }
 
-        private HereManeuver _currentNavigationInstruction;
+        private HereManeuver _currentManeuver;
         
         public HereManeuver CurrentManeuver
         {
-            get => _currentNavigationInstruction;
-            protected set => SetProperty(ref _currentNavigationInstruction, value);
+            get => _currentManeuver;
+            protected set => SetProperty(ref _currentManeuver, value);
         }
         
-        private HereManeuver _nextNavigationInstruction;
+        private HereManeuver _nextManeuver;
 
         public HereManeuver NextManeuver
         {
-            get => _nextNavigationInstruction;
-            protected set => SetProperty(ref _nextNavigationInstruction, value);
+            get => _nextManeuver;
+            protected set => SetProperty(ref _nextManeuver, value);
         }
 
         /// <summary>
