@@ -132,7 +132,7 @@ namespace ObviVik.Here.Droid.Services
             // Map-matched updates keep their matched data; all others map to a plain position.
             if (isMapMatched && position is MatchedGeoPosition matchedGeoPosition)
             {
-                Location = (HereGeoPosition)matchedGeoPosition.ToMatchedPosition();
+                Location = matchedGeoPosition.ToMatchedPosition();
             }
             else
             {
