@@ -20,13 +20,13 @@ namespace ObviVik.Here.iOS.Extensions {
 		
 		private static NMAMapPolyline ToPolyline(this HerePolyline line)
 		{
-			var obj = NMAMapPolyline.MapPolylineWithVertices(
+			var polyline = NMAMapPolyline.MapPolylineWithVertices(
 				line.Coordinates.Select(x => x.ToGeoCoordinates()).ToArray());
-			obj.LineColor = line.LineColor.ToUIColor();
+			polyline.LineColor = line.LineColor.ToUIColor();
 			// Width goes through uint, so a negative value wraps to a very large width instead of
 			// failing.
-			obj.LineWidth = (nuint) (uint) line.LineWidth;
-			return obj;
+			polyline.LineWidth = (nuint) (uint) line.LineWidth;
+			return polyline;
 		}
 
 		public static NMAMapObject[] ToMapMarkerArray(this ICollection<HereMarker> hereMapMarkers)
@@ -39,8 +39,7 @@ namespace ObviVik.Here.iOS.Extensions {
 		private static NMAMapMarker ToMapMarker(this HereMarker hereMapMarker)
 		{
 			var marker = NMAMapMarker.MapMarkerWithGeoCoordinates(hereMapMarker.Coordinates.ToGeoCoordinates());
-			var image = hereMapMarker.Icon.ToImage();
-			marker.Icon = image;
+			marker.Icon = hereMapMarker.Icon.ToImage();
 			// Anchoring at bottom centre puts the tip of a pin-style icon on the coordinate rather
 			// than the icon's centre.
 			marker.SetAnchorOffsetUsingLayoutPosition(NMALayoutPosition.BottomCenter);
