@@ -44,7 +44,7 @@ namespace ObviVik.Here.Rest
             {
                 // The configured URL already ends in "?apiKey=...", and BuildUri's result starts
                 // with no separator, so this "&" joins them.
-                string uri = _configuration.CalculateRouteUrl + "&" + (BuildUri(source, destination, options[i]));
+                string uri = _configuration.CalculateRouteUrl + "&" + BuildUri(source, destination, options[i]);
                 using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, uri))
                 using (HttpResponseMessage response = await _client.SendAsync(request))
                 {
@@ -88,7 +88,7 @@ namespace ObviVik.Here.Rest
         {
             try
             {
-                string uri = _configuration.CalculateRouteUrl + "&" + (BuildUri(source, destination, options, via));
+                string uri = _configuration.CalculateRouteUrl + "&" + BuildUri(source, destination, options, via);
                 using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, uri))
                 using (HttpResponseMessage response = await _client.SendAsync(request))
                 {
@@ -104,7 +104,7 @@ namespace ObviVik.Here.Rest
                     return (error, null);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return (HereRoutingError.Unknown, null);
             }
@@ -119,8 +119,7 @@ namespace ObviVik.Here.Rest
 
             foreach (var item in latLngZs)
             {
-                var position = new HerePosition(item.Lat, item.Lng);
-                travelledPosition.Add(position);
+                travelledPosition.Add(new HerePosition(item.Lat, item.Lng));
             }
 
             return travelledPosition;
@@ -138,12 +137,10 @@ namespace ObviVik.Here.Rest
             // A route with no sections throws at Sections[0] in the single-section path.
             if (routeParam.Sections.Count() > 1)
             {
-                List<HereRoutingObject.LatLngZ> itemPoints = new List<HereRoutingObject.LatLngZ>();
                 foreach (var item in routeParam.Sections)
                 {
                     duration = duration + item.Summary.Duration;
-                    itemPoints = HereRoutingObject.PolylineEncoderDecoder.Decode(item.Polyline);
-                    travelledPosition = travelledPosition.Concat(itemPoints).ToList();
+                    travelledPosition = travelledPosition.Concat(HereRoutingObject.PolylineEncoderDecoder.Decode(item.Polyline)).ToList();
                 }
             }
             else
@@ -189,7 +186,7 @@ namespace ObviVik.Here.Rest
                 {
                     if (i == (count - 1))
                     {
-                        routeFeature = routeFeature + (ConvertFeatureTypeToString(options.RouteFeature[i].routeFeatureType));
+                        routeFeature = routeFeature + ConvertFeatureTypeToString(options.RouteFeature[i].routeFeatureType);
                     }
                     else
                     {
@@ -288,9 +285,9 @@ namespace ObviVik.Here.Rest
                                 // stay, and the loop goes on to the next one.
                                 try
                                 {
-                                    foreach (HerePoint tpoint in subPath.Points)
+                                    foreach (HerePoint point in subPath.Points)
                                     {
-                                        herePositions.Add(new HerePosition(tpoint.Location.Lat, tpoint.Location.Lng));
+                                        herePositions.Add(new HerePosition(point.Location.Lat, point.Location.Lng));
                                     }
                                 }
                                 catch
@@ -313,7 +310,7 @@ namespace ObviVik.Here.Rest
                     return (error, null);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // Any exception, including an unreadable error body in GetError, becomes
                 // Unknown with a null route.
